@@ -55,7 +55,7 @@ namespace WindowsFormsApplication1.Tests
         [InlineData("btnLeer", 3, 0, 20, "o2 add value: 42")]
         [InlineData("btnLeer256", 3, 256, 8, "Temp O2: 18")]
         [InlineData("btnAnalogicos", 4, 0, 8, "conductivity: 18")]
-        public void ReadButtonShowsNamedValues(string button, byte function, int register, int count, string line)
+        public async Task ReadButtonShowsNamedValues(string button, byte function, int register, int count, string line)
         {
             byte[] reply = Enumerable.Range(0, 3 + 2 * count).Select(i => (byte)i).ToArray();
             reply[0] = 1;
@@ -65,21 +65,21 @@ namespace WindowsFormsApplication1.Tests
 
             Click(button);
 
-            Assert.Equal(Frame(1, function, (byte)(register >> 8), (byte)register, 0, (byte)count), device.Result);
             Assert.Contains(line, Shown());
             Assert.EndsWith("CRC correcto", Shown());
+            Assert.Equal(Frame(1, function, (byte)(register >> 8), (byte)register, 0, (byte)count), await device);
         }
 
         [Fact]
-        public void ConfigWriteSendsItsFrameAndShowsAccepted()
+        public async Task ConfigWriteSendsItsFrameAndShowsAccepted()
         {
             _form.Controls["txtValores"].Text = "7,8,9";
             Task<byte[]> device = Answer(17, Frame(1, 0x10, 0, 0, 0, 4));
 
             Click("btnConfig");
 
-            Assert.Equal(Frame(1, 0x10, 0, 0, 0, 4, 8, 0, 7, 0, 8, 0, 9, 0, 0), device.Result);
             Assert.Equal("Escritura aceptada", Shown());
+            Assert.Equal(Frame(1, 0x10, 0, 0, 0, 4, 8, 0, 7, 0, 8, 0, 9, 0, 0), await device);
         }
 
         [Fact]

@@ -4,6 +4,10 @@ using System.IO;
 using System.IO.Ports;
 using System.Linq;
 using System.Threading;
+using Xunit;
+
+// One window at a time: Mono's Windows Forms is not safe to drive from two test threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace WindowsFormsApplication1.Tests
 {
