@@ -46,9 +46,9 @@ namespace VrmDevice
             byte function = request[1];
             int first = request[2] << 8 | request[3];
             int count = request[4] << 8 | request[5];
-            List<byte> reply = new List<byte> { slave, function };
             if (function != 3 && function != 4 && function != 16)
                 return null;
+            List<byte> reply = new List<byte> { slave, function };
             if (first + count > Registers.Length)
                 reply = new List<byte> { slave, (byte)(function | 0x80), 2 };
             else if (function == 16)
