@@ -34,17 +34,16 @@ namespace WindowsFormsApplication1
         public byte[] ReivedData_Modbus(SerialPort port)
         {
             List<byte> buffer = new List<byte>();
-            int dataLength = port.BytesToRead;
+            int dataLength = 45;
             byte[] receivedData = new byte[80];
             byte status = 0x00;
             byte[] data = new byte[29];
             CommandSender commandSender = new CommandSender();
 
-            // The read takes BytesToRead, the byte count already buffered, so it assumes the whole
-            // 45-byte frame has arrived. If more than 80 bytes are waiting, Read throws because
-            // the count exceeds the array. Bytes that never arrived stay zero, and the frame is
-            // still parsed.
-            port.Read(receivedData, 0, dataLength);
+            // The read waits for the whole 45-byte frame, which may arrive in pieces, and leaves
+            // any bytes after it pending. Bytes that have not arrived when the port's ReadTimeout
+            // passes stay zero, and the frame is still parsed.
+            ReadFrame(port, receivedData, dataLength);
 
             buffer.Add(receivedData[0]);
             buffer.Add(receivedData[1]);
@@ -178,15 +177,16 @@ namespace WindowsFormsApplication1
         public byte[] ReivedData_Modbus1(SerialPort port)
         {
             List<byte> buffer = new List<byte>();
-            int dataLength = port.BytesToRead;
+            int dataLength = 21;
             byte[] receivedData = new byte[80];
             byte status = 0x00;
             byte[] data = new byte[17];
             CommandSender commandSender = new CommandSender();
 
-            // Like the longer frame, this read uses BytesToRead. A partial frame leaves zeros in
-            // the array and fails the CRC, but still yields data with status 0.
-            port.Read(receivedData, 0, dataLength);
+            // Like the longer frame, this read waits for all 21 bytes. A frame cut short by the
+            // ReadTimeout leaves zeros in the array and fails the CRC, but still yields data with
+            // status 0.
+            ReadFrame(port, receivedData, dataLength);
 
             buffer.Add(receivedData[0]);
             buffer.Add(receivedData[1]);
@@ -274,20 +274,20 @@ namespace WindowsFormsApplication1
         }
 
         /// <summary>
-        /// Same 21-byte layout and CRC position as ReivedData_Modbus1, but the 30-byte array means
-        /// more than 30 pending bytes make Read throw. The per-slot meanings follow the comments
-        /// here, which order the fields differently from the other 21-byte frame.
+        /// Same 21-byte layout, CRC position and read as ReivedData_Modbus1. The per-slot meanings
+        /// follow the comments here, which order the fields differently from the other 21-byte
+        /// frame.
         /// </summary>
         public byte[] ReivedData_Analog(SerialPort port)
         {
             List<byte> buffer = new List<byte>();
-            int dataLength = port.BytesToRead;
+            int dataLength = 21;
             byte[] receivedData = new byte[30];
             byte status = 0x00;
             byte[] data = new byte[17];
             CommandSender commandSender = new CommandSender();
 
-            port.Read(receivedData, 0, dataLength);
+            ReadFrame(port, receivedData, dataLength);
 
             buffer.Add(receivedData[0]);
             buffer.Add(receivedData[1]);
@@ -369,9 +369,9 @@ namespace WindowsFormsApplication1
             byte[] receivedData = new byte[50];
             CommandSender commandSender = new CommandSender();
 
-            // Read may return fewer than 8 bytes if they have not all arrived. Any missing bytes
-            // stay zero, so the CRC test then returns false.
-            port.Read(receivedData, 0, 8);
+            // The read waits for all 8 bytes. Any that have not arrived when the ReadTimeout
+            // passes stay zero, so the CRC test then returns false.
+            ReadFrame(port, receivedData, 8);
 
             buffer.Add(receivedData[0]);
             buffer.Add(receivedData[1]);
@@ -432,6 +432,22 @@ namespace WindowsFormsApplication1
         public void Write_Type(SerialPort port, byte[] data) //i = 25
         {
             port.Write(data, 0, 25);
+        }
+
+        /// <summary>
+        /// Reads until the frame's length in bytes has arrived, however many pieces it comes in,
+        /// or until the port's ReadTimeout passes; the bytes not read then stay as they were.
+        /// </summary>
+        private void ReadFrame(SerialPort port, byte[] receivedData, int length)
+        {
+            try
+            {
+                for (int read = 0; read < length; )
+                    read += port.Read(receivedData, read, length - read);
+            }
+            catch (TimeoutException)
+            {
+            }
         }
 
         /// <summary>

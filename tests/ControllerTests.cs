@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.IO.Ports;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 using static WindowsFormsApplication1.Tests.SerialLine;
 
@@ -36,6 +37,17 @@ namespace WindowsFormsApplication1.Tests
                 Thread.Sleep(10);
         }
 
+        /// <summary>The device sends the first bytes now and the rest a moment later.</summary>
+        private void DeliverInPieces(byte[] bytes, int first)
+        {
+            Deliver(bytes.Take(first).ToArray());
+            Task.Run(() =>
+            {
+                Thread.Sleep(200);
+                _line.Device.Write(bytes, first, bytes.Length - first);
+            });
+        }
+
         [Fact]
         public void Crc16MatchesThePublishedModbusExample()
         {
@@ -56,10 +68,27 @@ namespace WindowsFormsApplication1.Tests
             Assert.Equal(0, _controller.ReivedData_Modbus(_port)[28]);
         }
 
+        [Theory]
+        [InlineData("ReivedData_Modbus", 43)]
+        [InlineData("ReivedData_Modbus1", 19)]
+        [InlineData("ReivedData_Analog", 19)]
+        public void FramesArrivingInPiecesAreReadOneWholeFrameAtATime(string method, int length)
+        {
+            byte[] frame = Frame(Enumerable.Range(0, length).Select(i => (byte)i).ToArray());
+
+            DeliverInPieces(frame.Concat(frame).ToArray(), 10);
+
+            for (int i = 0; i < 2; i++)
+                Assert.Equal(1, ((byte[])typeof(MainController).GetMethod(method).Invoke(_controller, new object[] { _port })).Last());
+        }
+
         [Fact]
         public void Func16AcceptsOnlyAGoodAcknowledgement()
         {
             Deliver(Frame(1, 0x10, 0, 0, 0, 4));
+            Assert.True(_controller.ReivedData_Func16(_port));
+
+            DeliverInPieces(Frame(1, 0x10, 0, 0, 0, 4), 3);
             Assert.True(_controller.ReivedData_Func16(_port));
 
             Deliver(Frame(1, 0x90, 0, 0, 0, 4));
