@@ -57,17 +57,17 @@ namespace WindowsFormsApplication1
 
         private void btnLeer_Click(object sender, EventArgs e)
         {
-            _commandSender.Data_Modbus = Leer(3, 0, 20, 45, _controller.ReivedData_Modbus, NombresModbus) ?? _commandSender.Data_Modbus;
+            _commandSender.Data_Modbus = Leer(3, 0, 20, _controller.ReivedData_Modbus, NombresModbus) ?? _commandSender.Data_Modbus;
         }
 
         private void btnLeer256_Click(object sender, EventArgs e)
         {
-            _commandSender.Data_ModbusAddr256 = Leer(3, 256, 8, 21, _controller.ReivedData_Modbus1, NombresModbus1) ?? _commandSender.Data_ModbusAddr256;
+            _commandSender.Data_ModbusAddr256 = Leer(3, 256, 8, _controller.ReivedData_Modbus1, NombresModbus1) ?? _commandSender.Data_ModbusAddr256;
         }
 
         private void btnAnalogicos_Click(object sender, EventArgs e)
         {
-            _commandSender.Data_Analog = Leer(4, 0, 8, 21, _controller.ReivedData_Analog, NombresAnalog) ?? _commandSender.Data_Analog;
+            _commandSender.Data_Analog = Leer(4, 0, 8, _controller.ReivedData_Analog, NombresAnalog) ?? _commandSender.Data_Analog;
         }
 
         private void btnRelays_Click(object sender, EventArgs e)
@@ -94,10 +94,10 @@ namespace WindowsFormsApplication1
         /// Pide los registros y muestra un valor por línea, con el resultado del CRC al final.
         /// Devuelve null si no hubo respuesta.
         /// </summary>
-        private byte[] Leer(byte function, int registro, int cantidad, int longitud, Func<SerialPort, byte[]> leer, string[] nombres)
+        private byte[] Leer(byte function, int registro, int cantidad, Func<SerialPort, byte[]> leer, string[] nombres)
         {
             byte[] peticion = { (byte)(registro >> 8), (byte)registro, (byte)(cantidad >> 8), (byte)cantidad };
-            if (!Enviar(function, peticion, _controller.SendData, longitud))
+            if (!Enviar(function, peticion, _controller.SendData))
                 return null;
             byte[] datos = leer(_port);
             StringBuilder texto = new StringBuilder();
@@ -133,15 +133,15 @@ namespace WindowsFormsApplication1
                 sendData.Add((byte)(valor >> 8));
                 sendData.Add((byte)valor);
             }
-            if (Enviar(0x10, sendData.ToArray(), escribir, 8))
+            if (Enviar(0x10, sendData.ToArray(), escribir))
                 Mostrar(_controller.ReivedData_Func16(_port) ? "Escritura aceptada" : "Escritura rechazada");
         }
 
         /// <summary>
         /// Vacía la entrada, envía esclavo, función, datos y CRC, y espera como mucho un segundo a
-        /// que llegue la respuesta. Devuelve false, con un mensaje, si no llegó nada.
+        /// que empiece la respuesta; el controlador la lee entera. Devuelve false, con un mensaje, si no llegó nada.
         /// </summary>
-        private bool Enviar(byte function, byte[] sendData, Action<SerialPort, byte[]> escribir, int longitud)
+        private bool Enviar(byte function, byte[] sendData, Action<SerialPort, byte[]> escribir)
         {
             if (_port == null || !_port.IsOpen)
             {
@@ -161,7 +161,7 @@ namespace WindowsFormsApplication1
             escribir(_port, trama.ToArray());
 
             Stopwatch espera = Stopwatch.StartNew();
-            while (_port.BytesToRead < longitud && espera.ElapsedMilliseconds < 1000)
+            while (_port.BytesToRead == 0 && espera.ElapsedMilliseconds < 1000)
                 Thread.Sleep(10);
             if (_port.BytesToRead > 0)
                 return true;
