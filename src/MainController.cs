@@ -265,10 +265,8 @@ namespace WindowsFormsApplication1
         /// </summary>
         public void ReivedData_Modbus2(SerialPort port)
         {
-            List<byte> buffer = new List<byte>();
             int dataLength = port.BytesToRead;
             byte[] receivedData = new byte[100];
-            CommandSender commandSender = new CommandSender();
 
             port.Read(receivedData, 0, dataLength);
         }
