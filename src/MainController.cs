@@ -9,11 +9,6 @@ namespace WindowsFormsApplication1
 {
     public class MainController : IMainInterface
     {
-        /// <summary>
-        /// From byte 20 up to 32, only the even-indexed bytes are taken, so 19, 21, ... 33 are
-        /// skipped. 34 and 35 are both taken, then only 38, 40 and 42, leaving out 36, 37, 39 and
-        /// 41.
-        /// </summary>
         private IFormView _formView;
         private byte[] result = new byte[8];
 
@@ -30,6 +25,9 @@ namespace WindowsFormsApplication1
         /// <summary>
         /// Parses one measurement frame. It returns 29 bytes: 28 values taken from fixed frame
         /// offsets, then a status byte that is 1 when the CRC matched and 0 when it did not.
+        /// From byte 20 up to 32, only the even-indexed bytes are taken, so 19, 21, ... 33 are
+        /// skipped. 34 and 35 are both taken, then only 38, 40 and 42, leaving out 36, 37, 39 and
+        /// 41.
         /// </summary>
         public byte[] ReivedData_Modbus(SerialPort port)
         {
